@@ -50,6 +50,7 @@ public class InGameGUI : MonoBehaviour
 
     private int last_saved_missile_count;
     private int store_random_help_index;
+    private int objective_index;
     private GameManager manager_script;
 
     private GameObject ads_obj;
@@ -104,6 +105,9 @@ public class InGameGUI : MonoBehaviour
     public GameObject doubled_panel;
 
     public GameObject relaod_text;
+    public GameObject objective_panel;
+    public GameObject objective_note_panel;
+    public GameObject warning_text;
 
 
     public GameObject[] shooting_objs_to_set_in_player;
@@ -116,10 +120,15 @@ public class InGameGUI : MonoBehaviour
     public Text double_coins_text;
     public Text game_end_total_coins;
     public Text game_end_enimies_killed_count;
+    public Text objective_status_text;
+    public Text objective_text;
+    public Text level_timer_text;
+    public Text objective_note_text;
 
 
 
     public Image health_img;
+    public Image fill_bar_img;
 
 
     private float time_Remaining;
@@ -265,25 +274,36 @@ public class InGameGUI : MonoBehaviour
 
     public void HighlightNextObjective_without_sound()
     {
+        string[] texts = GameObject.FindGameObjectWithTag("env").GetComponent<array_start_pos>().objectiveTexts;
+        if (objective_index < texts.Length)
+        {
+            objective_text.text = texts[objective_index++];
+        }
     }
     public void HighlightNextObjective()
     {
+        HighlightNextObjective_without_sound();
+        Camera.main.SendMessage("play_click_sound");
     }
 
     public void SetObjectivePanelOn()
     {
-
+        objective_panel.SetActive(true);
     }
     public void SetObjectivePanelOff()
     {
+        objective_panel.SetActive(false);
     }
 
     public void objective_pressed_ok()
     {
+        objective_note_panel.SetActive(false);
     }
 
     public void show_complete_objective_screen(string _text)
     {
+        objective_note_text.text = _text;
+        objective_note_panel.SetActive(true);
     }
 
     /// <summary>
@@ -348,18 +368,24 @@ public class InGameGUI : MonoBehaviour
 
     public void update_fill_amount(float amount)
     {
+        fill_bar_img.fillAmount = amount;
     }
 
     public void activate_obj()
     {
+        enable_para_objs();
+        fill_bar_img.gameObject.SetActive(false);
     }
 
     public void disable_obj()
     {
+        disable_para_objs();
+        fill_bar_img.gameObject.SetActive(true);
     }
 
     public void update_soldier_killed()
     {
+        enemies_killed_count.text = GameManager.soldier_killed.ToString();
     }
 
 
@@ -970,12 +996,12 @@ public class InGameGUI : MonoBehaviour
 
     public void on_the_warning_text()
     {
-
+        warning_text.SetActive(true);
     }
 
     public void UpdateLevelTimer(float totalSeconds)
     {
-
+        level_timer_text.text = ((int)totalSeconds).ToString();
     }
 
     public void ExplosivesCount()
@@ -1017,9 +1043,11 @@ public class InGameGUI : MonoBehaviour
 
     public void Objective_Completed()
     {
+        ShowObjectiveStatus("Objective Completed");
     }
 
     public void ShowObjectiveStatus(string Status)
     {
+        objective_status_text.text = Status;
     }
 }

@@ -108,6 +108,7 @@ public class game_starter : MonoBehaviour {
 			g.SetActive (false);
 		}
 
+		ads_obj = GameObject.FindGameObjectWithTag ("ads_obj");
 		//ads
 		if (PlayerPrefs.GetString ("which_country") == "Pakistan" && main_menu_1.ignore_country) {
 			if (!once_called && read_date_starter.dev_release && (bool)ads_obj && PlayerPrefs.GetInt("Playing_first_time",0) == 0) {

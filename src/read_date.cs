@@ -1,0 +1,4 @@
+public class read_date
+{
+    public static bool dev_release;
+}
