@@ -140,7 +140,7 @@ void OnEnable(){
 		// 0.
 		game_data.Instance.ist_clip_size=PlayerPrefs.GetInt("weapon_"+current_weapon.ToString()+"_clipsize");
 		game_data.Instance.ist_damage=PlayerPrefs.GetInt("weapon_"+current_weapon.ToString()+"_damage");
-		game_data.Instance.ist_stability=PlayerPrefs.GetInt("weapon_"+current_weapon.ToString()+"stability");
+		game_data.Instance.ist_stability=PlayerPrefs.GetInt("weapon_"+current_weapon.ToString()+"_stability");
 		game_data.Instance.zoom=PlayerPrefs.GetInt("weapon_"+current_weapon.ToString()+"_zoom");
 	}
 	public void next_pressed(){
