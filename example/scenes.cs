@@ -140,6 +140,7 @@ public static class scenes
         var env = make(name, prefabs, "env");
         var level = env.AddComponent<array_start_pos>();
         level.objectiveTexts = new[] { "KILL ALL THE ENEMIES" };
+        level.enemy_spawners = new GameObject[0];
         level.player_start_pos = make("player_start", env).transform;
         var waves = env.AddComponent<Wave_manager>();
         waves.wave = new GameObject[wave_sizes.Length];
