@@ -64,7 +64,6 @@ namespace UnityEngine
         static void Frame()
         {
             FrameCount++;
-            Time.unscaledDeltaTime = FrameSeconds;
             Time.deltaTime = FrameSeconds * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += FrameSeconds;
@@ -213,7 +212,6 @@ namespace UnityEngine
             map[src.transform] = g.transform;
             g.transform.localPosition = src.transform.localPosition;
             g.transform.localRotation = src.transform.localRotation;
-            g.transform.localScale = src.transform.localScale;
             foreach (var c in src.components.Where(c => !(c is Transform) && !c.destroyed).ToList())
             {
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
@@ -349,10 +347,8 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get { return Host.FrameCount; } }
     }
 
     public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, Android = 11, LinuxPlayer = 13 }
@@ -378,7 +374,6 @@ namespace UnityEngine
             Host.Log.Add(line);
             Console.WriteLine(line);
         }
-        public static void LogWarning(object message) { Log("Warning: " + message); }
         public static void LogError(object message) { Host.Errors.Add(message.ToString()); Log("Error: " + message); }
         public static void LogException(Exception exception) { LogError(exception); }
     }
@@ -389,12 +384,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() { return new Scene { name = Host.SceneName(Host.scene_index), buildIndex = Host.scene_index }; }
+        public static Scene GetActiveScene() { return new Scene { name = Host.SceneName(Host.scene_index) }; }
         public static void LoadScene(string sceneName) { Host.RequestLoad(Host.IndexOf(sceneName)); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Host.LoadAsync(sceneName); }
     }
