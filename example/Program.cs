@@ -15,6 +15,15 @@ public static class Program
     static bool shown(string name) { return GameObject.Find(name) != null; }
     static string text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 
+    static void show_level_selection()
+    {
+        var panel = GameObject.Find("main_menu").transform.Find("level_selection").gameObject;
+        panel.SetActive(true);
+        var open = Enumerable.Range(1, 10).Where(i => shown("level_" + i)).ToList();
+        say("level selection (levels_unlocked " + PlayerPrefs.GetInt("levels_unlocked") + "): open levels " + (open.Count == 0 ? "none" : string.Join(",", open)));
+        panel.SetActive(false);
+    }
+
     static void step_until(Func<bool> done, int max_frames = 1200)
     {
         for (int i = 0; i < max_frames && !done(); i++) Host.Step();
@@ -34,31 +43,30 @@ public static class Program
         string last = "";
         for (int i = 0; i < 100 && scene == "empty_scene"; i++)
         {
-            if (shown("percentage") && text("percentage") + " " + text("loading_string") != last)
+            if (shown("percentage") && text("percentage") != "" && text("percentage") + " " + text("loading_string") != last)
                 say("loading screen: " + (last = text("percentage") + " " + text("loading_string")));
             Host.Step();
         }
         Host.Step();
         say("scene " + scene + ": main panel " + shown("main_panel") + ", weapon selection " + shown("Weapon_Selection"));
 
+        show_level_selection();
         var root = GameObject.Find("main_menu").transform;
-        root.Find("level_selection").gameObject.SetActive(true);
-        say("level selection: open levels " + string.Join(",", Enumerable.Range(1, 10).Where(i => shown("level_" + i))));
-        root.Find("level_selection").gameObject.SetActive(false);
 
         root.Find("main_panel").gameObject.SetActive(false);
         root.Find("Weapon_Selection").gameObject.SetActive(true);
         var ws = Object.FindObjectOfType<weapon_selection>();
+        Func<int, Text> price = i => ws.guns[i].transform.Find("price").GetComponent<Text>();
         Func<string> gun = () => Enumerable.Range(0, 4).First(i => ws.guns[i].activeSelf).ToString();
         say("weapon selection: gun " + gun() + ", coins " + text("total_coins"));
         ws.next_weapon_btn_click();
-        say("next weapon: gun " + gun() + ", price " + ws.guns[2].GetComponentInChildren<Text>().text);
-        ws.buy_weapon(ws.guns[2].GetComponentInChildren<Text>());
+        say("next weapon: gun " + gun() + ", price " + price(2).text);
+        ws.buy_weapon(price(2));
         say("buy: not enough coins panel " + shown("not_enough_coins") + ", weapon selection " + shown("Weapon_Selection"));
         GameObject.Find("not_enough_coins").GetComponent<store>().close_pressed();
         say("closed: back on weapon selection " + shown("Weapon_Selection") + " with the selected gun " + gun());
-        ws.buy_weapon(ws.guns[1].GetComponentInChildren<Text>());
-        say("bought gun 1 for " + ws.guns[1].GetComponentInChildren<Text>().text + ": weapons_unlocked_1 " + PlayerPrefs.GetInt("weapons_unlocked_1") + ", selected weapon " + game_data.Instance.get_ist_weapon_no());
+        ws.buy_weapon(price(1));
+        say("bought gun 1 for " + price(1).text + ": weapons_unlocked_1 " + PlayerPrefs.GetInt("weapons_unlocked_1") + ", selected weapon " + game_data.Instance.get_ist_weapon_no());
         ws.upgrade_weapon(1);
         var damage = GameObject.Find("weapon_upgrade").transform.Find("damage");
         say("upgrade panel: damage level " + PlayerPrefs.GetInt("weapon_1_damage") + ", next price " + damage.Find("price").GetComponent<Text>().text);
@@ -109,6 +117,7 @@ public static class Program
         Host.Step(2);
         say("scene " + scene + ": main panel " + shown("main_panel") + ", weapon selection " + shown("Weapon_Selection") + ", next level " + GameManager.level_no + ", coins " + text("total_coins"));
 
+        show_level_selection();
         say(Host.Errors.Count == 0 ? "done, no errors" : Host.Errors.Count + " errors logged");
         return Host.Errors.Count == 0 ? 0 : 1;
     }
