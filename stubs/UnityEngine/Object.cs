@@ -34,11 +34,6 @@ namespace UnityEngine
         {
             return (T)Host.Instantiate(original, t => { t.position = position; t.rotation = rotation; });
         }
-        public static Object Instantiate(Object original) { return Host.Instantiate(original, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Host.Instantiate(original, t => { t.position = position; t.rotation = rotation; });
-        }
 
         public static void Destroy(Object obj) { if (Alive(obj)) Host.pending_destroys.Add(obj); }
 
