@@ -102,9 +102,9 @@ public static class scenes
         }
     }
 
-    static GameObject player_prefab(GameObject prefabs)
+    static GameObject player_prefab(GameObject prefabs, int gun)
     {
-        var p = make("player", prefabs, "Player");
+        var p = make("player_" + gun, prefabs, "Player");
         p.AddComponent<BoxCollider>();
         p.AddComponent<player_damage_controller>();
         p.AddComponent<UnrealFPS.HealthController>();
@@ -157,6 +157,14 @@ public static class scenes
         return waves;
     }
 
+    static GameObject fly_prefab(GameObject prefabs, int gun)
+    {
+        var fly = make("player_fly_" + gun, prefabs, "player_fly").AddComponent<TowardsTarget>();
+        fly.air_particles = make("air_particles", fly.gameObject, active: false);
+        fly.target = at(make("flight_target", fly.gameObject), 0, 30).transform;
+        return fly.gameObject;
+    }
+
     static void level()
     {
         main_camera();
@@ -193,10 +201,6 @@ public static class scenes
         env_2.GetComponent<array_start_pos>().level_text = "Fly in and clear the valley.";
         env_2.GetComponent<array_start_pos>().player_fly_start_pos = make("fly_start", env_2.gameObject).transform;
 
-        var fly = make("player_fly", prefabs, "player_fly").AddComponent<TowardsTarget>();
-        fly.air_particles = make("air_particles", fly.gameObject, active: false);
-        fly.target = at(make("flight_target", fly.gameObject), 0, 30).transform;
-
         var canvas = make("Canvas");
         var gui_obj = make("ingamegui", canvas, "ingamegui");
         var gui = gui_obj.AddComponent<InGameGUI>();
@@ -208,10 +212,12 @@ public static class scenes
         var cover = make("cover_btn", hud);
         cover.AddComponent<Animation>();
         var joystick = make("joystick", hud);
-        joystick.AddComponent<Image>().rectTransform.sizeDelta = new Vector2(300, 300);
+        var joystick_bg = joystick.AddComponent<Image>().rectTransform;
+        joystick_bg.sizeDelta = new Vector2(300, 300);
+        joystick_bg.pivot = Vector2.zero;
         image("knob", joystick);
         joystick.AddComponent<VirtualJoystick>();
-        gui.objs_to_disable = new[] { fire, cover, joystick };
+        gui.objs_to_disable = new[] { joystick, fire, cover };
         gui.joystick = gui.joystick_bg = joystick;
         gui.zoom_btn = make("zoom_btn", hud);
         gui.health_value_count = text("health", hud);
@@ -243,8 +249,8 @@ public static class scenes
         make("store_item_controller", null, "store_item_controller").AddComponent<store_item_controller>().explosive_prefab = grenade.gameObject;
 
         var starter = make("game_starter").AddComponent<game_starter>();
-        starter.players = new[] { null, player_prefab(prefabs) };
-        starter.players_fly = new[] { null, fly.gameObject };
+        starter.players = new[] { null, player_prefab(prefabs, 1), player_prefab(prefabs, 2), player_prefab(prefabs, 3) };
+        starter.players_fly = new[] { null, fly_prefab(prefabs, 1), fly_prefab(prefabs, 2), fly_prefab(prefabs, 3) };
         starter.prefabs_enemy_objs = new[] { null, soldier };
         starter.env_array = new[] { null, env_1.gameObject, env_2.gameObject };
         starter.env_array_pos = new[] { null, make("env_pos_1").transform, make("env_pos_2").transform };

@@ -146,13 +146,15 @@ public class menu_tests
         Assert.False(game.shown("Weapon_Selection"));
 
         ws.gameObject.SetActive(true);
-        PlayerPrefs.SetInt("weapon_1_damage", 2);
-        PlayerPrefs.SetInt("weapon_1_stability", 3);
+        ws.next_weapon_btn_click();
+        PlayerPrefs.SetInt("weapon_2_damage", 2);
+        PlayerPrefs.SetInt("weapon_2_stability", 3);
         ws.next_pressed();
         Assert.Equal(2, game_data.Instance.ist_damage);
         Assert.Equal(3, game_data.Instance.ist_stability);
         game.step_until(() => scene == "1");
-        Assert.Equal("1", scene);
+        Host.Step();
+        Assert.Equal("player_2(Clone)", game.player.name);
         Assert.Empty(Host.Errors);
     }
 
