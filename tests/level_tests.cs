@@ -325,7 +325,7 @@ public class level_tests
         gui.check_is_heyzap_avail();
         Assert.True(game.shown("rate_us_panel"));
         Assert.Equal(iterator, InGameGUI.rate_us_iterator);
-        PlayerPrefs.SetInt("rate_us_pressed", 1);
+        gui.rate_us_pressed();
         gui.check_is_heyzap_avail();
         Assert.False(game.shown("rate_us_panel"));
         Assert.Equal(iterator + 1, InGameGUI.rate_us_iterator);
@@ -333,7 +333,6 @@ public class level_tests
         gui.oprn_rate_check();
         Assert.False(game.shown("rate_us_check"));
 
-        gui.rate_us_pressed();
         gui.open_more_games();
         gui.open_privacy_link();
         Assert.Contains("Application.OpenURL " + links.rate_us_link, Host.Log);
