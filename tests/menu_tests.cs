@@ -153,6 +153,7 @@ public class menu_tests
         Assert.Equal(2, game_data.Instance.ist_damage);
         Assert.Equal(3, game_data.Instance.ist_stability);
         game.step_until(() => scene == "1");
+        Assert.Equal("1", scene);
         Host.Step();
         Assert.Equal("player_2(Clone)", game.player.name);
         Assert.Empty(Host.Errors);
