@@ -608,8 +608,8 @@ public class InGameGUI : MonoBehaviour
             calculate_scores();
 
             // Mode switches to 2 one second after the result panel appears, not at the same
-            // moment.
-            Invoke("make_game_end_mode", 1f);
+            // moment. The wait is in real time, as a loss has already stopped time.
+            StartCoroutine(make_game_end_mode_after(1f));
 
             if (adv_obj != null)
             {
@@ -621,6 +621,12 @@ public class InGameGUI : MonoBehaviour
     public void make_game_end_mode()
     {
         Mode = 2;
+    }
+
+    IEnumerator make_game_end_mode_after(float seconds)
+    {
+        yield return new WaitForSecondsRealtime(seconds);
+        make_game_end_mode();
     }
 
     public void fb_pressed()
@@ -757,7 +763,7 @@ public class InGameGUI : MonoBehaviour
         }
         else
         {
-
+            armour_label.SetActive(false);
         }
         health_value_count.text = player_health.ToString();
     }

@@ -48,12 +48,13 @@ public class SmoothPlayerMovement_FN : MonoBehaviour
 						if(target_transform.GetComponent<speed_giver>().can_fail_level == true)
 						{
 						    GameObject.FindGameObjectWithTag("ingamegui").SendMessage("game_lost_called");
+						    stop_for_seconds = true;
 						    return;
 						}
 
 						 // Movement halts until the coroutine assigns the next point one frame
 						 // later.
-						 StartCoroutine(wait_and_assign());
+						 StartCoroutine("wait_and_assign");
                          stop_for_seconds = true;
 					}
 				}
@@ -106,6 +107,7 @@ public class SmoothPlayerMovement_FN : MonoBehaviour
     public void stop_truck()
     {
         stop_for_seconds = true;
+        StopCoroutine("wait_and_assign");
 
         foreach(GameObject g in fire_smoke_particles)
 		{

@@ -70,7 +70,8 @@ public class bomb_plant : MonoBehaviour
 		// Fires with under 1 second left, so a 30 second timer ends after about 29 seconds.
 		// house_cam is only set if it was found in Start.
 		if (timeLeft < 1) {
-			house_cam.SetActive (true);
+			if (house_cam != null)
+				house_cam.SetActive (true);
 			StartCoroutine (hello_g ());
 			// Clearing the flag stops Update from starting the coroutine again.
 			timer_start = false;

@@ -22,9 +22,9 @@ public class enemy_bullet_mover : MonoBehaviour
     void Awake()
     {
         player = GameObject.FindGameObjectWithTag("Player").transform.Find("firing_target").gameObject;
-        // Int Random.Range excludes its upper bound, so with 4 positions the index is 0 to 2; with
+        // Int Random.Range excludes its upper bound, so with 4 positions the index is 0 to 3; with
         // one it is 0.
-        random_value = Random.Range(0, GameObject.FindGameObjectWithTag("Player").GetComponent<enemy_bullet_positions>().positions.Length - 1);
+        random_value = Random.Range(0, GameObject.FindGameObjectWithTag("Player").GetComponent<enemy_bullet_positions>().positions.Length);
         target = GameObject.FindGameObjectWithTag("Player").GetComponent<enemy_bullet_positions>().positions[random_value].transform.position;
 
         transform.LookAt(target);
@@ -35,7 +35,7 @@ public class enemy_bullet_mover : MonoBehaviour
     {
         // This repeats Awake's pick, so the bullet flies toward the aim point chosen here.
         player = GameObject.FindGameObjectWithTag("Player").transform.Find("firing_target").gameObject;
-        random_value = Random.Range(0, GameObject.FindGameObjectWithTag("Player").GetComponent<enemy_bullet_positions>().positions.Length - 1);
+        random_value = Random.Range(0, GameObject.FindGameObjectWithTag("Player").GetComponent<enemy_bullet_positions>().positions.Length);
         target = GameObject.FindGameObjectWithTag("Player").GetComponent<enemy_bullet_positions>().positions[random_value].transform.position;
 
         transform.LookAt(target);
@@ -52,14 +52,14 @@ public class enemy_bullet_mover : MonoBehaviour
             if (hit.collider.tag != "Player")
             {
 
-                target = hit.collider.gameObject.transform.position;
+                target = hit.point;
                 is_no_damage_bullet = true;
 
             }
             else if (hit.collider.gameObject.layer == LayerMask.NameToLayer("Cover"))
             {
 
-                target = hit.collider.gameObject.transform.position;
+                target = hit.point;
                 is_no_damage_bullet = true;
 
             }
@@ -124,7 +124,7 @@ public class enemy_bullet_mover : MonoBehaviour
         if (other.gameObject.layer == LayerMask.NameToLayer("Cover"))
         {
 
-            // Particles spawn at the aim point, not the contact point.
+            // Particles spawn at target, not where the trigger was entered.
             Instantiate(hit_particles, target, Quaternion.identity);
 
         }

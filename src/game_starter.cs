@@ -44,7 +44,7 @@ public class game_starter : MonoBehaviour {
             player_no = 1;
             game_data.Instance.set_ist_weapon_no(1);
         }
-        else if (player_no >= 1) {
+        if (player_no >= 1) {
             GameObject g = (GameObject)Instantiate(players[player_no]);
         }
 

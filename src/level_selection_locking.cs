@@ -36,8 +36,8 @@ public class level_selection_locking : MonoBehaviour {
 			if (i <= temp) {
 				unlocked_levels [i].SetActive (true);
 
-				if (levels_unlocked == i) {
-					unlocked_levels [levels_unlocked].GetComponent<Animator> ().SetBool ("unlocked", true);
+				if (mission_selected * mission_sel_locking.levels_in_mission + i == levels_unlocked) {
+					unlocked_levels [i].GetComponent<Animator> ().SetBool ("unlocked", true);
 				}
 
 			} else 

@@ -30,11 +30,12 @@ public class loading_text : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets the loaded state each time the screen is shown. counter is not reset here.
+    /// Resets the loaded state and the 99% hold each time the screen is shown.
     /// </summary>
     void OnEnable()
     {
         loaded = false;
+        counter = 0;
         if (objs.Length > 0)
         {
             foreach (GameObject g in objs)

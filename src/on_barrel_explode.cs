@@ -10,6 +10,7 @@ public class on_barrel_explode : HealthManager
 	public GameObject near_barrel;
 	public GameObject explosion_particles;
 	public bool is_truck=false;
+	bool exploded=false;
 
 	// Use this for initialization
 	void Start ()
@@ -28,6 +29,9 @@ public class on_barrel_explode : HealthManager
 
 	public void explode_barrel()
 	{
+		// Destroy waits a frame, so more hits in this frame must not explode it again.
+		if (exploded) return;
+		exploded=true;
 		Instantiate (explosion_particles, transform.position, Quaternion.Euler(-90,0,0));
 
 		if (GameObject.FindGameObjectWithTag("interactive_sound")!=null){

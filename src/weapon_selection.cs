@@ -49,9 +49,9 @@ void OnEnable(){
 			
 		}
 	   current_weapon=selected_weapon;
-		// A stored weapon 0 shows guns[0], but browsing continues from weapon 1.
+		// A stored weapon 0 shows and browses from weapon 1.
 		if(selected_weapon==0){
-		 guns[selected_weapon].SetActive(true);
+		 guns[1].SetActive(true);
 		 current_weapon=1;
 		}
 	}

@@ -40,6 +40,12 @@ public class level_tests
         game.open("1", 3);
         Assert.Equal(1, GameManager.level_no);
         Assert.NotNull(game.find("env_1(Clone)"));
+        // A stored weapon 0 counts as 1 too.
+        game_data.Instance.set_ist_weapon_no(0);
+        Host.LoadScene("1");
+        Host.Step(2);
+        Assert.Equal("player_1(Clone)", game.player.name);
+        Assert.Equal(1, game_data.Instance.get_ist_weapon_no());
     }
 
     [Fact]
@@ -282,6 +288,7 @@ public class level_tests
 
         damage.make_damage(70);
         Assert.Equal("50", gui.health_value_count.text);
+        Assert.False(game.shown("armour_label"));
         Assert.Equal(0.5f, gui.health_img.fillAmount);
         damage.make_damage(99.5f);
         Assert.Equal("0", gui.health_value_count.text);

@@ -122,12 +122,12 @@ public class objective_tests
         Assert.Empty(Host.Errors);
     }
 
-    static Collider bomb_level(float building_z)
+    static Collider bomb_level(float building_z, bool house_cam = true)
     {
         game.fresh();
         Host.LoadScene("empty_scene");
         Host.LoadScene("1");
-        at("house_cam");
+        if (house_cam) at("house_cam");
         Host.Step(2);
         game.the<game_starter>().start_the_game();
         Host.StepSeconds(0.5f);
@@ -164,11 +164,11 @@ public class objective_tests
     }
 
     [Fact]
-    public void bomb_damage_falls_with_distance()
+    public void bomb_damage_falls_with_distance_with_or_without_a_house_cam()
     {
-        foreach (var (distance, health) in new[] { (40f, "80"), (60f, "100") })
+        foreach (var (distance, health, house_cam) in new[] { (40f, "80", false), (60f, "100", true) })
         {
-            var trigger = bomb_level(distance);
+            var trigger = bomb_level(distance, house_cam);
             game.player.SendMessage("OnTriggerEnter", trigger);
             game.player.GetComponent<bomb_plant>().timeLeft = 1.5f;
             game.step_until(() => game.shown("ruin(Clone)"));
@@ -292,12 +292,12 @@ public class objective_tests
             Assert.True(b != null);
             Host.Step();
             Assert.True(b == null);
-            Assert.Equal(new Vector3(0, 0, 10), game.find("hit_particles(Clone)").transform.position);
+            Assert.Equal(10.5f, game.find("hit_particles(Clone)").transform.position.z);
             Object.Destroy(game.find("hit_particles(Clone)"));
         }
         Object.Destroy(wall);
         // From here the line to every aim point the bullet may pick crosses the player's box.
-        var shot = Object.Instantiate(bullet, new Vector3(0.4f, 0, -1), Quaternion.identity);
+        var shot = Object.Instantiate(bullet, new Vector3(0, 0, -0.6f), Quaternion.identity);
         Host.Step();
         Assert.True(shot == null);
     }
