@@ -15,7 +15,7 @@ public class climb_controller : MonoBehaviour
     private bool start_fill;
     public static bool is_full = false;
 
-    private int temp;
+    private int weapon_no;
     private AudioSource audio_source;
 
     public GameObject hud_system;
@@ -29,13 +29,13 @@ public class climb_controller : MonoBehaviour
 
     void Start()
     {
-        // Weapon numbers below 1 are raised to 1 and saved, because temp indexes dummy_player and
-        // cam_obj; index 0 is never used here.
-        temp = game_data.Instance.get_ist_weapon_no();
-        if (temp < 1)
+        // Weapon numbers below 1 are raised to 1 and saved, because weapon_no indexes dummy_player
+        // and cam_obj; index 0 is never used here.
+        weapon_no = game_data.Instance.get_ist_weapon_no();
+        if (weapon_no < 1)
         {
             game_data.Instance.set_ist_weapon_no(1);
-            temp = 1;
+            weapon_no = 1;
         }
 
         if (GetComponent<AudioSource>())
@@ -52,7 +52,7 @@ public class climb_controller : MonoBehaviour
         }
 
         player = GameObject.FindGameObjectWithTag("Player");
-        anim_controller = dummy_player[temp].GetComponent<Animator>();
+        anim_controller = dummy_player[weapon_no].GetComponent<Animator>();
         fade_manager = GameObject.FindGameObjectWithTag("fade_manager").GetComponent<FadeManager>();
     }
 
@@ -115,7 +115,7 @@ public class climb_controller : MonoBehaviour
             // the fill completes.
             player.tag = "Untagged";
             player.GetComponent<HideMesh>().hide_meshs();
-            dummy_player[temp].SetActive(true);
+            dummy_player[weapon_no].SetActive(true);
             anim_controller.SetBool("climb", true);
             Destroy(GetComponent<BoxCollider>());
         }
@@ -130,11 +130,11 @@ public class climb_controller : MonoBehaviour
 
         fade_manager.Fade_In_Out();
         // move_toward is disabled first so it does not pull the dummy off the end pose.
-        dummy_player[temp].GetComponent<move_toward>().enabled = false;
-        dummy_player[temp].transform.position = end_pos.transform.position;
-        dummy_player[temp].transform.rotation = end_pos.transform.rotation;
-        cam_obj[temp].transform.position = cam_pos.transform.position;
-        cam_obj[temp].transform.rotation = cam_pos.transform.rotation;
+        dummy_player[weapon_no].GetComponent<move_toward>().enabled = false;
+        dummy_player[weapon_no].transform.position = end_pos.transform.position;
+        dummy_player[weapon_no].transform.rotation = end_pos.transform.rotation;
+        cam_obj[weapon_no].transform.position = cam_pos.transform.position;
+        cam_obj[weapon_no].transform.rotation = cam_pos.transform.rotation;
         ingame_gui.disable_obj();
         // The objective advances only on the first call.
         if (once_climb)

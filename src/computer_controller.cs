@@ -18,7 +18,7 @@ public class computer_controller : MonoBehaviour
     public AudioSource audio_source;
     private bool once_computer = true;
 
-    private int temp;
+    private int weapon_no;
     public GameObject[] dummy_player;
     public GameObject cam_obj;
     public GameObject hud_system;
@@ -31,12 +31,12 @@ public class computer_controller : MonoBehaviour
 
     void Start()
     {
-        // temp indexes dummy_player, so it is kept at 1 or above and saved back.
-        temp = game_data.Instance.get_ist_weapon_no();
-        if (temp < 1)
+        // weapon_no indexes dummy_player, so it is kept at 1 or above and saved back.
+        weapon_no = game_data.Instance.get_ist_weapon_no();
+        if (weapon_no < 1)
         {
             game_data.Instance.set_ist_weapon_no(1);
-            temp = 1;
+            weapon_no = 1;
         }
 
         if (GetComponent<AudioSource>())
@@ -54,7 +54,7 @@ public class computer_controller : MonoBehaviour
         }
 
         player = GameObject.FindGameObjectWithTag("Player");
-        anim_controller = dummy_player[temp].GetComponent<Animator>();
+        anim_controller = dummy_player[weapon_no].GetComponent<Animator>();
         fade_manager = GameObject.FindGameObjectWithTag("fade_manager").GetComponent<FadeManager>();
     }
 
@@ -103,7 +103,7 @@ public class computer_controller : MonoBehaviour
             player.tag = "Untagged";
             player.GetComponent<HideMesh>().enabled = true;
             cam_obj.SetActive(true);
-            dummy_player[temp].SetActive(true);
+            dummy_player[weapon_no].SetActive(true);
             anim_controller.SetBool("work", true);
             if (audio_source != null)
             {
@@ -134,7 +134,7 @@ public class computer_controller : MonoBehaviour
         // climb_controller finds this object by this tag to stop the alarm and the countdown.
         tag = "computer_controller";
         cam_obj.SetActive(false);
-        dummy_player[temp].SetActive(false);
+        dummy_player[weapon_no].SetActive(false);
         anim_controller.SetBool("work", false);
         ingame_gui.ShowObjectiveStatus("Find The Tower And Disable All The Alarms");
         // climb_controller clears timer_start when the tower is reached.
