@@ -29,7 +29,7 @@ public class Wave_manager : MonoBehaviour
 		{
 			if(g && (x >= 0) && (x < tower_pos.Length))
 			{
-				GameObject towr = Instantiate(g, tower_pos[x].position,tower_pos[x].rotation);
+				Instantiate(g, tower_pos[x].position,tower_pos[x].rotation);
 				x += 1;
 			}
 			
@@ -48,9 +48,9 @@ public class Wave_manager : MonoBehaviour
 		if(can_gen_enemies == true)
 		{
           GameObject[] enemies = GameObject.FindGameObjectsWithTag("AI");
-          GameObject[] enemies2 = GameObject.FindGameObjectsWithTag("probs");
+          GameObject[] props = GameObject.FindGameObjectsWithTag("probs");
 		
-		  if( (enemies.Length <= 0) && (enemies2.Length <= 0))
+		  if( (enemies.Length <= 0) && (props.Length <= 0))
 		  {
 			enable_next_wave();
 			// Update checks again only once can_gen_enemies is set true.

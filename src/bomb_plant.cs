@@ -40,7 +40,7 @@ public class bomb_plant : MonoBehaviour
 	void OnTriggerEnter (Collider other)
 	{
 
-		if (other.GetComponent<Collider> ().gameObject.name == "bomb_trigger") {
+		if (other.gameObject.name == "bomb_trigger") {
 
 			// Only the first entry completes the objective. The lines below run on every entry.
 			if (once_trigger) {
@@ -72,17 +72,17 @@ public class bomb_plant : MonoBehaviour
 		if (timeLeft < 1) {
 			if (house_cam != null)
 				house_cam.SetActive (true);
-			StartCoroutine (hello_g ());
+			StartCoroutine (blast_after_a_second ());
 			// Clearing the flag stops Update from starting the coroutine again.
 			timer_start = false;
 
 		}
 	}
 
-	IEnumerator hello_g ()
+	IEnumerator blast_after_a_second ()
 	{
 		yield return new WaitForSeconds (1f);
-		GameObject instant_building = Instantiate (destroy_building,
+		Instantiate (destroy_building,
 			                              main_building.transform.GetChild (0).position,
 			                              main_building.transform.rotation);
 

@@ -45,7 +45,7 @@ public class game_starter : MonoBehaviour {
             game_data.Instance.set_ist_weapon_no(1);
         }
         if (player_no >= 1) {
-            GameObject g = (GameObject)Instantiate(players[player_no]);
+            Instantiate(players[player_no]);
         }
 
         PlayerPrefs.SetInt("run",0);
@@ -65,15 +65,15 @@ public class game_starter : MonoBehaviour {
 			}
 			GameManager.level_no = level_no;
 			if (env_array [level_no] != null) {
-				GameObject env = (GameObject)Instantiate (env_array [level_no], env_array_pos [level_no].position, env_array_pos [level_no].rotation);
+				GameObject env = Instantiate (env_array [level_no], env_array_pos [level_no].position, env_array_pos [level_no].rotation);
 				level_text.text = env.GetComponent<array_start_pos> ().level_text;
 
 
 				array_start_pos ar = env.GetComponent<array_start_pos> ();
-               foreach (GameObject g_i in ar.enemy_spawners)
+               foreach (GameObject spawner in ar.enemy_spawners)
                 {
                     // Every spawner gets prefabs_enemy_objs[1], whatever the level.
-                    g_i.GetComponent<global::UnrealFPS.AI.AISpawnManager>()._AI = prefabs_enemy_objs[1];
+                    spawner.GetComponent<global::UnrealFPS.AI.AISpawnManager>()._AI = prefabs_enemy_objs[1];
                 }
 
                 // The prefab has to carry the "env" tag. The flying unit is created after it, so
@@ -83,7 +83,7 @@ public class game_starter : MonoBehaviour {
 						game_data.Instance.set_ist_weapon_no(1);
 					}
 					else if (game_data.Instance.get_ist_weapon_no () >= 1) {
-						GameObject g = (GameObject)Instantiate (players_fly [game_data.Instance.get_ist_weapon_no ()]);
+						Instantiate (players_fly [game_data.Instance.get_ist_weapon_no ()]);
 					}
 
 				} else {
