@@ -27,7 +27,7 @@ public class TypeWritter : MonoBehaviour
         sound_player = GameObject.FindGameObjectWithTag("interactive_sound").GetComponent<interactive_sound_player>();
         thisText = this.GetComponent<Text>();
         // The full text is captured before the label is cleared for typing.
-        this.wholeText = thisText.text.ToString();
+        this.wholeText = thisText.text;
 
         this.GetComponent<Text>().text = string.Empty;
 

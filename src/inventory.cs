@@ -15,9 +15,8 @@ public class inventory : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
-		string weapon_number_string=weapon_number.ToString();
 		// Weapon 2 with "damage" gives "weapon_2_damage", the key weapon_selection reads.
-		weapon_name="weapon_"+weapon_number_string+"_"+inventory_name;
+		weapon_name="weapon_"+weapon_number+"_"+inventory_name;
 		set_player_prefs();
 	}
 	void Start () {
@@ -69,7 +68,6 @@ public class inventory : MonoBehaviour {
 			weapon_selection.SendMessage("show_total_coins");
 		}else{
 			if(not_enough_coinobj!=null){
-				not_enough_coinobj.SetActive(true);
 				not_enough_coinobj.SetActive(true);
 				GameObject open_panel=GameObject.Find("weapon_upgrade");
 				if(open_panel.activeInHierarchy){

@@ -15,25 +15,25 @@ public class level_selection_locking : MonoBehaviour {
 		levels_unlocked = PlayerPrefs.GetInt ("levels_unlocked");
 		mission_selected = main_menu_1.mission_no;
 
-		int temp;
+		int open_levels;
 		// With 10 levels per mission, 23 unlocked gives 3 open levels in mission 2, none in
 		// mission 3, and all open in missions 0 and 1.
-		if ((int)(levels_unlocked / mission_sel_locking.levels_in_mission) == mission_selected ) 
+		if (levels_unlocked / mission_sel_locking.levels_in_mission == mission_selected ) 
 		{
-			temp = levels_unlocked % mission_sel_locking.levels_in_mission;
+			open_levels = levels_unlocked % mission_sel_locking.levels_in_mission;
 
 
-		} else if ((int)(levels_unlocked / mission_sel_locking.levels_in_mission) < mission_selected) 
+		} else if (levels_unlocked / mission_sel_locking.levels_in_mission < mission_selected) 
 		{
-			temp = 0;
+			open_levels = 0;
 		} else 
 		{
-			temp = levels_unlocked;
+			open_levels = levels_unlocked;
 		}
 
 		// Indexing starts at 1, so both arrays need levels_in_mission + 1 entries.
 		for (int i = 1; i <= mission_sel_locking.levels_in_mission; i++) {
-			if (i <= temp) {
+			if (i <= open_levels) {
 				unlocked_levels [i].SetActive (true);
 
 				if (mission_selected * mission_sel_locking.levels_in_mission + i == levels_unlocked) {
@@ -46,7 +46,7 @@ public class level_selection_locking : MonoBehaviour {
 
 			}
 
-			if (i > temp) 
+			if (i > open_levels) 
 			{
 				locked_levels [i].SetActive (true);
 

@@ -100,11 +100,9 @@ void OnEnable(){
 	}
 	
 	public  void show_total_coins () {
-		int coins=PlayerPrefs.GetInt("total_coins",0);
-		
-		show_values[] ga = Object.FindObjectsOfType(typeof(show_values)) as show_values[];
+		show_values[] value_labels = Object.FindObjectsOfType(typeof(show_values)) as show_values[];
 
-		foreach (show_values t in ga)
+		foreach (show_values t in value_labels)
 
 		{
 			t.show ();
@@ -113,14 +111,14 @@ void OnEnable(){
 	public void buy_weapon(Text coins_req){
 	      int total_coins=PlayerPrefs.GetInt("total_coins",0);
 		// The label text must parse as a whole number, or int.Parse throws.
-		int coinss_required=int.Parse(coins_req.text); 
-		if(total_coins>=coinss_required){
+		int coins_required=int.Parse(coins_req.text); 
+		if(total_coins>=coins_required){
 			PlayerPrefs.SetInt("weapons_unlocked_"+current_weapon.ToString(),1);
 			// Buying also makes this the selected weapon, which activate_weapon then shows.
 			game_data.Instance.set_ist_weapon_no(current_weapon);
 			disable_all();
 			activate_weapon();
-			total_coins-=coinss_required;
+			total_coins-=coins_required;
 			PlayerPrefs.SetInt("total_coins",total_coins);
 			show_total_coins();
 		}else	{
