@@ -149,7 +149,7 @@ public class InGameGUI : MonoBehaviour
     {
         Mode = 0;
         player_health = 100;
-        health_img.fillAmount = (float)(player_health / 100);
+        health_img.fillAmount = player_health / 100;
         if (GameObject.FindGameObjectWithTag("Player") != null)
         {
             player = GameObject.FindGameObjectWithTag("Player");
@@ -192,8 +192,7 @@ public class InGameGUI : MonoBehaviour
 
         update_soldier_killed();
 
-        int initial_damage = 0;
-        health_changes(initial_damage);
+        health_changes(0);
 
         if (GameObject.FindGameObjectWithTag("Player") != null)
         {
@@ -667,30 +666,30 @@ public class InGameGUI : MonoBehaviour
         if (game_status)
         {
 
-            int levels_unlocken_val = PlayerPrefs.GetInt("levels_unlocked");
+            int levels_unlocked_val = PlayerPrefs.GetInt("levels_unlocked");
             // Winning the highest unlocked level, or one above it, doubles the reward and unlocks
             // one more level. In the example, 36 becomes 72. Replaying an earlier level pays the
             // single amount.
-            if (level_no >= levels_unlocken_val)
+            if (level_no >= levels_unlocked_val)
             {
                 total_coins = total_coins * 2;
                 // A one-time bonus of 3 air strikes for clearing the level that raises the unlock
                 // count from 9 to 10.
-                if (levels_unlocken_val == 9)
+                if (levels_unlocked_val == 9)
                 {
-                    int ai_val = PlayerPrefs.GetInt("air_strike_count");
-                    ai_val = ai_val + 3;
-                    PlayerPrefs.SetInt("air_strike_count", ai_val);
+                    int air_strikes_val = PlayerPrefs.GetInt("air_strike_count");
+                    air_strikes_val = air_strikes_val + 3;
+                    PlayerPrefs.SetInt("air_strike_count", air_strikes_val);
                 }
-                levels_unlocken_val = levels_unlocken_val + 1;
+                levels_unlocked_val = levels_unlocked_val + 1;
 
-                PlayerPrefs.SetInt("levels_unlocked", levels_unlocken_val);
+                PlayerPrefs.SetInt("levels_unlocked", levels_unlocked_val);
 
             }
 
             // This compares the count after any increment, so the fourth unlock already enables
             // the banner.
-            if (levels_unlocken_val > 3)
+            if (levels_unlocked_val > 3)
             {
                 read_date.dev_release = true;
                 PlayerPrefs.SetInt("dev_rel", 1);
@@ -931,7 +930,7 @@ public class InGameGUI : MonoBehaviour
     public void share_game()
     {
         PlayerPrefs.SetInt("share_us_propmt", 1);
-        Share share_script = FindObjectOfType(typeof(Share)) as Share;
+        Share share_script = FindObjectOfType<Share>();
         share_script.share_game();
 
         share_add_coins();
@@ -941,7 +940,7 @@ public class InGameGUI : MonoBehaviour
 
     public void simple_share()
     {
-        Share share_script = FindObjectOfType(typeof(Share)) as Share;
+        Share share_script = FindObjectOfType<Share>();
         share_script.share_game();
     }
 
