@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour {
 	int max_humvee;
 	int max_heli;
 	bool game_end_called;
-	bool env = false;
+	bool is_static_level = false;
 	[HideInInspector]
 	public bool is_game_status = false;
 	public bool enemy_killed;
@@ -30,7 +30,7 @@ public class GameManager : MonoBehaviour {
 		soldier_killed = 0;
 		waves_completed = false;
 		is_game_end = false;
-		env = GameObject.FindGameObjectWithTag("env").GetComponent<array_start_pos> ().is_static;
+		is_static_level = GameObject.FindGameObjectWithTag("env").GetComponent<array_start_pos> ().is_static;
 	}
 	// Update is called once per frame
 	void Update () {
@@ -46,11 +46,11 @@ public class GameManager : MonoBehaviour {
 
 			// A static level counts as won at the first check. Otherwise it is won once no
 			// "enemy_soldier" is left. After that Update stops and the flags stay set.
-			if (enemy.Length <= 0 && !env) {
+			if (enemy.Length <= 0 && !is_static_level) {
 				is_game_end = true;
 				is_game_status = true;
 				enemy_killed = true;
-			} else if(env){
+			} else if(is_static_level){
 				is_game_end = true;
 				is_game_status = true;
 				enemy_killed = true;

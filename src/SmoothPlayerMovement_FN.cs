@@ -14,7 +14,7 @@ public class SmoothPlayerMovement_FN : MonoBehaviour
     public Transform[] pos_to_move;
     private Transform target_transform;
 	private int counter = 0;
-	private int i = 0;
+	private int target_index = 0;
 	public float speed = 3;
     bool stop_for_seconds = true;
 	
@@ -71,14 +71,14 @@ public class SmoothPlayerMovement_FN : MonoBehaviour
 	
 	public void assign_pos()
 	{
-		// i starts at 0 and is raised before use, so the first target is pos_to_move[1].
-		i += 1;
+		// target_index starts at 0 and is raised before use, so the first target is pos_to_move[1].
+		target_index += 1;
 		
-			 // Past the end, the array is reversed and i restarts at 0. For [A,B,C] ending at C it
-			 // becomes [C,B,A], so the truck reaches C immediately and then heads back to B.
-			 if(i >= pos_to_move.Length)
+			 // Past the end, the array is reversed and target_index restarts at 0. For [A,B,C] ending
+			 // at C it becomes [C,B,A], so the truck reaches C immediately and then heads back to B.
+			 if(target_index >= pos_to_move.Length)
 		        {
-				    i = 0; 
+				    target_index = 0; 
 					
 		            int half_length = pos_to_move.Length / 2;
 			
@@ -90,7 +90,7 @@ public class SmoothPlayerMovement_FN : MonoBehaviour
                     }
 				}
 			 
-		target_transform = pos_to_move[i];
+		target_transform = pos_to_move[target_index];
         stop_for_seconds = false;
 	}
 	

@@ -70,8 +70,7 @@ public class player_damage_controller : MonoBehaviour, IHealthCallbacks
 
                 if (GameObject.FindGameObjectWithTag("ingamegui") != null)
                 {
-                    GameObject gui_obj = GameObject.FindGameObjectWithTag("ingamegui");
-                    gui_obj.SendMessage("player_dead");
+                    GameObject.FindGameObjectWithTag("ingamegui").SendMessage("player_dead");
                 }
             }
 
